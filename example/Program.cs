@@ -27,7 +27,8 @@ public static class Program
         while (!Application.hasQuit && (line = Console.ReadLine()) != null)
         {
             Console.WriteLine("[{0:F2}] {1}", Time.time, line);
-            Command(line);
+            try { Command(line); }
+            catch (FormatException) { Console.WriteLine("Not a number in: " + line); }
         }
         if (Application.hasQuit) Console.WriteLine("The game quit.");
     }

@@ -4,7 +4,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -69,7 +68,8 @@ namespace UnityEngine
             this.name = name;
             this.inWorld = inWorld;
             if (inWorld) World.objects.Add(this);
-            transform = AddComponent<Transform>();
+            transform = new Transform();
+            Attach(transform);
         }
 
         public bool activeSelf { get { return self; } }
@@ -100,7 +100,11 @@ namespace UnityEngine
 
         internal Component AddComponent(Type type)
         {
-            Component c = (Component)Activator.CreateInstance(type);
+            return Attach((Component)Activator.CreateInstance(type));
+        }
+
+        private Component Attach(Component c)
+        {
             c.gameObject = this;
             components.Add(c);
             if (inWorld)

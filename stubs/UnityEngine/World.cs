@@ -56,9 +56,9 @@ namespace UnityEngine
             List<Component> outer = pending;
             pending = new List<Component>();
             T made = make();
-            List<Component> made_ = pending;
+            List<Component> woken = pending;
             pending = outer;
-            foreach (Component c in made_)
+            foreach (Component c in woken)
                 if (!c.dead && !c.awake && c.gameObject.activeInHierarchy) Awake(c);
             return made;
         }
