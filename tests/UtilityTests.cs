@@ -7,18 +7,21 @@ using Object = UnityEngine.Object;
 
 public class UtilityTests : GameTest
 {
-    private static void Scene(string name)
+    /// <summary>
+    /// Boots into scene A; the scenes A and B are each a root object with AddSceneOnLoad.
+    /// </summary>
+    private static GMBase BootIntoA()
     {
-        Application.scenes[name] = () => new GameObject(name).AddComponent<AddSceneOnLoad>();
+        foreach (string name in new[] { "A", "B" })
+            Application.scenes[name] = () => new GameObject(name).AddComponent<AddSceneOnLoad>();
+        Boot("A", 0, "wait 0.05");
+        return GMBase.InstanceBase;
     }
 
     [Fact]
     public void ScenesAreTrackedLoadedReloadedAndSwapped()
     {
-        Scene("A");
-        Scene("B");
-        Boot("A", 0, "wait 0.05");
-        GMBase manager = GMBase.InstanceBase;
+        GMBase manager = BootIntoA();
         Assert.Equal("A", SceneList);
 
         manager.LoadScene("B");
@@ -42,10 +45,7 @@ public class UtilityTests : GameTest
     [Fact]
     public void DeletingRemovesEveryCopyAndLeavesNoCurrentScene()
     {
-        Scene("A");
-        Scene("B");
-        Boot("A", 0, "wait 0.05");
-        GMBase manager = GMBase.InstanceBase;
+        GMBase manager = BootIntoA();
         manager.LoadScene("A");
         manager.LoadScene("B");
         manager.LoadScene("A");

@@ -56,11 +56,11 @@ namespace UnityEngine
         public override string ToString() { return string.Format("RGBA({0:F2}, {1:F2}, {2:F2}, {3:F2})", r, g, b, a); }
     }
 
-    public enum CameraClearFlags { Skybox, SolidColor, Depth, Nothing }
+    public enum CameraClearFlags { Skybox, SolidColor }
 
     public enum KeyCode
     {
-        None, Return, Escape, UpArrow, DownArrow, LeftArrow, RightArrow,
+        Return, Escape, UpArrow, DownArrow, LeftArrow, RightArrow,
         A, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, Y, Z,
         Alpha0, Period, Equals, Semicolon, Quote, LeftBracket, RightBracket, Underscore,
         Mouse0, Mouse1, Mouse2
