@@ -113,14 +113,15 @@ namespace UnityEngine
             loads.Clear();
             foreach (string s in scenes) Build(() => { Application.scenes[s](); return 0; });
 
-            foreach (MonoBehaviour c in components.OfType<MonoBehaviour>().ToArray())
+            MonoBehaviour[] behaviours = components.OfType<MonoBehaviour>().ToArray();
+            foreach (MonoBehaviour c in behaviours)
             {
                 if (c.started || !Live(c)) continue;
                 c.started = true;
                 IEnumerator routine = Send(c, "Start") as IEnumerator;
                 if (routine != null) c.StartCoroutine(routine);
             }
-            foreach (MonoBehaviour c in components.OfType<MonoBehaviour>().ToArray())
+            foreach (MonoBehaviour c in behaviours)
                 if (c.started && Live(c)) Send(c, "Update");
             foreach (Routine r in routines.ToArray())
                 if (routines.Contains(r) && r.frame <= frame && Time.time + 0.0001f >= r.until) Step(r, false);
@@ -171,8 +172,12 @@ namespace UnityEngine
             else
             {
                 Component c = (Component)o;
-                if (c.awake && c is MonoBehaviour) Send(c, "OnDestroy");
-                routines.RemoveAll(r => r.owner == (object)c);
+                MonoBehaviour behaviour = c as MonoBehaviour;
+                if (behaviour != null)
+                {
+                    if (c.awake) Send(c, "OnDestroy");
+                    behaviour.StopAllCoroutines();
+                }
                 components.Remove(c);
                 c.gameObject.components.Remove(c);
             }
