@@ -21,7 +21,7 @@ public class BGCameraHandler : MonoBehaviour
         // background colour itself.
         if (GMBase.InstanceBase.bgCamera == null && bgCamera != null)
         {
-            bgCamera.clearFlags = CameraClearFlags.Skybox;
+            bgCamera.clearFlags = CameraClearFlags.SolidColor;
             bgCamera.backgroundColor = backgroundColour;
         }
     }

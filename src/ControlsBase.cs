@@ -92,12 +92,11 @@ public class ControlsBase : MonoBehaviour {
 	void Start () {
 		InControl.InputManager.EnableXInput = bUseXInput;
 		InControl.InputManager.Setup();
-		// With N devices found, the first N slots are marked as controllers. More than four
-		// devices would overrun the four-slot array.
+		// With N devices found, the first N slots (four at most) are marked as controllers.
 		if(InputManager.Devices.Count > 0)
 		{
 			AnyControllerConnected = true;
-			for(int ii = 0; ii < InputManager.Devices.Count; ii++)
+			for(int ii = 0; ii < InputManager.Devices.Count && ii < MAX_PLAYERS; ii++)
 			{
 				PlayerController[ii] = true;
 			}
@@ -155,10 +154,11 @@ public class ControlsBase : MonoBehaviour {
 	/// A trigger fully pressed together with Select
 	/// </summary>
 	private bool QuitSequence() {
-		// Only the first non-null player is checked, and its result is returned.
 		for (int ii = 0; ii < mPlayers.Count; ii++) {
 			if(mPlayers[ii] != null) {	
-				return (mPlayers[ii].LT() >= 1f || mPlayers[ii].RT() >= 1f) && mPlayers[ii].GetSelect_Quit();
+				if((mPlayers[ii].LT() >= 1f || mPlayers[ii].RT() >= 1f) && mPlayers[ii].GetSelect_Quit()){
+					return true;
+				}
 			}
 		}
 		return false;

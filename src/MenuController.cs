@@ -29,6 +29,7 @@ public class MenuController : MonoBehaviour {
 	private float			logoBottomX 	= 30f;
 	
 	private bool			startTheme;
+	private bool			songDelayed;
 	
 	/// <summary>
 	/// Both singletons are created and registered here, before any Start reads them.
@@ -137,7 +138,10 @@ public class MenuController : MonoBehaviour {
 		if(alpha >= 1) {
 			alpha = 1;
 			Wait(1f);
-			StartCoroutine(DelaySong());
+			if(!songDelayed) {
+				songDelayed = true;
+				StartCoroutine(DelaySong());
+			}
 		}
 		
 		if(alpha < 0) {

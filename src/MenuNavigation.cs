@@ -97,9 +97,9 @@ public class MenuNavigation : MonoBehaviour
     {
         get
         {
-            // Adds the row index twice, which equals a flat index only for rows that are two wide:
-            // row 1, column 1 gives 3.
-            return RowIndex + ColumnIndex + RowIndex;
+            // Row times the width of the first row, plus the column: row 1, column 1 of a two-wide
+            // table gives 3.
+            return RowIndex * rows[0].columns.Length + ColumnIndex;
         }
     }
 
@@ -215,9 +215,8 @@ public class MenuNavigation : MonoBehaviour
     }
 
     /// <summary>
-    /// Moves once at once, then waits 0.1 s each step while the input is held. In Both mode it
-    /// steps inside the loop instead, so each step only follows a held input. startedButton is
-    /// cleared after each wait, so Update may start another coroutine while this one still runs.
+    /// Moves once, then waits 0.1 s while the input is held and clears startedButton, so a held
+    /// input steps again from the next coroutine. In Both mode each step only follows a held input.
     /// </summary>
     public IEnumerator DelayButtonChange(bool decrease)
     {
@@ -227,7 +226,7 @@ public class MenuNavigation : MonoBehaviour
         {
             case NavDirection.Vertical:
                 UpdateColumn(decrease);
-                while (decrease ? (LS_Y >= 0.9f || DP_Y >= 0.9f) : (LS_Y <= -0.9f || DP_Y <= -0.9f))
+                if (decrease ? (LS_Y >= 0.9f || DP_Y >= 0.9f) : (LS_Y <= -0.9f || DP_Y <= -0.9f))
                 {
                     yield return new WaitForSeconds(0.1f);
                     startedButton = false;
@@ -238,7 +237,7 @@ public class MenuNavigation : MonoBehaviour
                 // Horizontal inverts the flag, so stick right (decrease true) moves the index up,
                 // to the next column.
                 UpdateColumn(!decrease);
-                while (decrease ? (LS_X >= 0.9f || DP_X >= 0.9f) : (LS_X <= -0.9f || DP_X <= -0.9f))
+                if (decrease ? (LS_X >= 0.9f || DP_X >= 0.9f) : (LS_X <= -0.9f || DP_X <= -0.9f))
                 {
                     yield return new WaitForSeconds(0.1f);
                     startedButton = false;
@@ -248,13 +247,13 @@ public class MenuNavigation : MonoBehaviour
             case NavDirection.Both:
                 if (decrease)
                 {
-                    while (LS_X >= 0.9f || DP_X >= 0.9f)
+                    if (LS_X >= 0.9f || DP_X >= 0.9f)
                     {
                         UpdateColumn(!decrease);
                         yield return new WaitForSeconds(0.1f);
                         startedButton = false;
                     }
-                    while (LS_Y >= 0.9f || DP_Y >= 0.9f)
+                    if (LS_Y >= 0.9f || DP_Y >= 0.9f)
                     {
                         UpdateRow(decrease);
                         yield return new WaitForSeconds(0.1f);
@@ -263,13 +262,13 @@ public class MenuNavigation : MonoBehaviour
                 }
                 else
                 {
-                    while (LS_X <= -0.9f || DP_X <= -0.9f)
+                    if (LS_X <= -0.9f || DP_X <= -0.9f)
                     {
                         UpdateColumn(!decrease);
                         yield return new WaitForSeconds(0.1f);
                         startedButton = false;
                     }
-                    while (LS_Y <= -0.9f || DP_Y <= -0.9f)
+                    if (LS_Y <= -0.9f || DP_Y <= -0.9f)
                     {
                         UpdateRow(decrease);
                         yield return new WaitForSeconds(0.1f);
@@ -302,6 +301,12 @@ public class MenuNavigation : MonoBehaviour
                 mRowIndex = RowMax();
             }
         }
+
+        // The column index may be past the end of the new row.
+        if (mColumnIndex >= ColumnMax(rows[mRowIndex]))
+        {
+            mColumnIndex = ColumnMax(rows[mRowIndex]);
+        }
     }
 
     private void UpdateColumn(bool decrease)
@@ -319,8 +324,7 @@ public class MenuNavigation : MonoBehaviour
         {
             mColumnIndex++;
 
-            // Uses the current row's length; after a row change the column index is not
-            // re-clamped, so a shorter row can be out of range.
+            // Uses the current row's length; UpdateRow re-clamps it after a row change.
             if (mColumnIndex >= ColumnMax(rows[mRowIndex]))
             {
                 mColumnIndex = ColumnMax(rows[mRowIndex]);

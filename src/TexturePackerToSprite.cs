@@ -40,12 +40,12 @@ public class TexturePackerToSprite : MonoBehaviour
     {
         TextAsset file = GetFile(fileName);
         // Expects a TexturePacker text file: the frame rectangle sits two lines below the line
-        // with "name.png". If several lines match, the last one wins.
+        // with "name.png" in quotes. If several lines match, the last one wins.
         string[] lines = file.text.Split('\n');
         for (int i = 0; i < lines.Length; i++)
         {
             string trimmed = lines[i].Trim();
-            if (trimmed.Contains(spriteName + ".png"))
+            if (trimmed.Contains("\"" + spriteName + ".png\""))
             {
                 rectInfo = lines[i + 2];
             }

@@ -30,12 +30,14 @@ public class InputTests : GameTest
     [InlineData(1)]
     [InlineData(2)]
     [InlineData(3)]
+    [InlineData(5)]
     public void KeyboardProfilesFollowThePadsInOrder(int pads)
     {
         Boot(null, pads, "wait 0.05");
         ControlsManager controls = ControlsManager.Instance;
         Assert.Equal(pads > 0, controls.AnyControllerConnected);
         Assert.Equal(Enumerable.Range(0, 4).Select(i => i < pads), controls.PlayerController);
+        Assert.Equal(4, controls.players.Count);
 
         for (int i = 0; i < pads; i++) InputManager.Devices[i].LeftStickX.Set(0.5f + i);
         KeyCode[] left = { KeyCode.A, KeyCode.J, KeyCode.F, KeyCode.P };
@@ -109,10 +111,15 @@ public class InputTests : GameTest
         {
             Navigation("Across", MenuNavigation.NavDirection.Horizontal, 1, 3);
             Navigation("Grid", MenuNavigation.NavDirection.Both, 2, 2);
+            Navigation("Column", MenuNavigation.NavDirection.Vertical, 1, 20);
+            MenuNavigation jagged = Navigation("Jagged", MenuNavigation.NavDirection.Both, 2, 3);
+            jagged.rows[1].columns = jagged.rows[1].columns.Take(2).ToArray();
         };
         Boot("Navigation", 1, "wait 0.1", "pad 1 LeftStickX 1", "wait 1", "pad 1 LeftStickX 0", "pad 1 DPadY -1", "wait 1", "pad 1 DPadY 0", "wait 0.1");
         MenuNavigation across = Find<MenuNavigation>("Across"), grid = Find<MenuNavigation>("Grid");
         Assert.Equal(2, across.ColumnIndex);
+        Assert.Equal(9, Find<MenuNavigation>("Column").ColumnIndex);
+        Assert.Equal(new Vector3(1, -1, -0.01f), Find<MenuNavigation>("Jagged").buttonHighlight.position);
         Assert.Equal(new[] { 1, 1, 3 }, new[] { grid.RowIndex, grid.ColumnIndex, grid.TableIndex });
         Assert.Equal(new Vector3(1, -1, -0.01f), grid.buttonHighlight.position);
 

@@ -102,21 +102,21 @@ public class UtilityTests : GameTest
         Application.scenes["Cameras"] = () =>
         {
             GameObject main = new GameObject("Main_Camera");
-            main.AddComponent<Camera>().clearFlags = CameraClearFlags.SolidColor;
+            main.AddComponent<Camera>();
             main.AddComponent<AudioListener>();
             main.AddComponent<BGCameraHandler>();
             main.AddComponent<AudioListenerHandler>();
             GameObject background = new GameObject("BG_Camera");
-            background.AddComponent<Camera>().clearFlags = CameraClearFlags.SolidColor;
+            background.AddComponent<Camera>();
             background.AddComponent<BGCameraHandler>();
             background.AddComponent<AudioListenerHandler>();
         };
         Boot("Cameras", 0, "wait 0.05");
         Camera main = Find<Camera>("Main_Camera"), background = Find<Camera>("BG_Camera");
-        Assert.Equal(CameraClearFlags.Skybox, main.clearFlags);
+        Assert.Equal(CameraClearFlags.SolidColor, main.clearFlags);
         Assert.Equal(Color.black, main.backgroundColor);
         Assert.Same(background, GMBase.InstanceBase.bgCamera);
-        Assert.Equal(CameraClearFlags.SolidColor, background.clearFlags);
+        Assert.Equal(CameraClearFlags.Skybox, background.clearFlags);
         Assert.Same(main.GetComponent<AudioListener>(), GMBase.InstanceBase.listener);
         Assert.Null(background.GetComponent<AudioListener>());
     }
@@ -166,7 +166,8 @@ public class UtilityTests : GameTest
         string folder = Path.Combine(AppContext.BaseDirectory, "Resources", "Files");
         Directory.CreateDirectory(folder);
         File.WriteAllText(Path.Combine(folder, "atlas.json"), "{\"frames\": {\n\"other.png\":\n{\n\t\"frame\": {\"x\":1,\"y\":2,\"w\":3,\"h\":4},\n},\n" +
-            "\"button.png\":\n{\n\t\"frame\": {\"x\":10,\"y\":20,\"w\":30,\"h\":40},\n\t\"rotated\": false\n}}}\n");
+            "\"button.png\":\n{\n\t\"frame\": {\"x\":10,\"y\":20,\"w\":30,\"h\":40},\n\t\"rotated\": false\n},\n" +
+            "\"bigbutton.png\":\n{\n\t\"frame\": {\"x\":5,\"y\":6,\"w\":7,\"h\":8},\n}}}\n");
         ManualSprite sprite = new GameObject("Button").AddComponent<ManualSprite>();
         TexturePackerToSprite packer = sprite.gameObject.AddComponent<TexturePackerToSprite>();
         packer.spriteName = "button";

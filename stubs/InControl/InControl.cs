@@ -7,10 +7,9 @@ using UnityEngine;
 
 namespace InControl
 {
-    /// <summary>LeftStickX comes first: a mapping with no Target lands on it.</summary>
     public enum InputControlType
     {
-        LeftStickX, LeftStickY, RightStickX, RightStickY, DPadX, DPadY, LeftTrigger, RightTrigger,
+        None, LeftStickX, LeftStickY, RightStickX, RightStickY, DPadX, DPadY, LeftTrigger, RightTrigger,
         LeftBumper, RightBumper, LeftStickButton, RightStickButton, Action1, Action2, Action3, Action4,
         Button0, Button1, Start, Select, Back, Menu, Pause, System
     }
