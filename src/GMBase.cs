@@ -290,8 +290,8 @@ public class GMBase : MonoBehaviour
             Color disabled = new Color(0.51f, 0.51f, 0.51f, 1f);
             Color disabled2 = new Color(0.25f, 0.25f, 0.25f, 1f);
 
-            ManualSprite i = null;
-            ManualSprite j = null;
+            ManualSprite controllerSprite = null;
+            ManualSprite keyboardSprite = null;
             SpriteText text = button.GetComponentInChildren<SpriteText>();
             ManualSprite[] sprites = button.GetComponentsInChildren<ManualSprite>();
             // Finds the child sprites named Btn_Controller and Btn_Keyboard; if several share a
@@ -301,10 +301,10 @@ public class GMBase : MonoBehaviour
                 if (sprites[k] != null)
                 {
                     if (sprites[k].name == "Btn_Controller")
-                        i = sprites[k];
+                        controllerSprite = sprites[k];
 
                     if (sprites[k].name == "Btn_Keyboard")
-                        j = sprites[k];
+                        keyboardSprite = sprites[k];
                 }
             }
 
@@ -312,38 +312,38 @@ public class GMBase : MonoBehaviour
             // prompt is tinted; otherwise the other way round.
             if (ControlsBase.InstanceBase.AnyControllerConnected)
             {
-                if (j != null)
-                    ObjectManager.Set_Active(j.gameObject, false);
+                if (keyboardSprite != null)
+                    ObjectManager.Set_Active(keyboardSprite.gameObject, false);
 
-                if (i!= null && text != null)
+                if (controllerSprite!= null && text != null)
                 {
                     if (state)
                     {
-                        i.SetColor(active);
+                        controllerSprite.SetColor(active);
                         text.SetColor(colour);
                     }
                     else
                     {
-                        i.SetColor(disabled);
+                        controllerSprite.SetColor(disabled);
                         text.SetColor(disabled2);
                     }
                 }
             }
             else
             {
-                if (i != null)
-                    ObjectManager.Set_Active(i.gameObject, false);
+                if (controllerSprite != null)
+                    ObjectManager.Set_Active(controllerSprite.gameObject, false);
 
-                if (j!= null && text != null)
+                if (keyboardSprite!= null && text != null)
                 {
                     if (state)
                     {
-                        j.SetColor(active);
+                        keyboardSprite.SetColor(active);
                         text.SetColor(colour);
                     }
                     else
                     {
-                        j.SetColor(disabled);
+                        keyboardSprite.SetColor(disabled);
                         text.SetColor(disabled2);
                     }
                 }

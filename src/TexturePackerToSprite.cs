@@ -76,7 +76,7 @@ public class TexturePackerToSprite : MonoBehaviour
     private TextAsset GetFile(string fileName)
     {
         TextAsset f = null;
-        bool b = false;
+        bool found = false;
 
         // Files are cached by name so each atlas text loads once per component; a file that fails
         // to load is cached as null and reloaded on the next call.
@@ -86,11 +86,11 @@ public class TexturePackerToSprite : MonoBehaviour
             if (o != null && o.name == fileName)
             {
                 f = o;
-                b = true;
+                found = true;
             }
         }
 
-        if (!b)
+        if (!found)
         {
             f = ObjectManager.LoadResource("Files/", fileName) as TextAsset;
             textFiles.Add(f);
