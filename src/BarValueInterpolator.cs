@@ -63,11 +63,11 @@ public class BarValueInterpolator : MonoBehaviour
 
         if (increase)
         {
-            value = (bar.Value < amount) ? true : false;
+            value = bar.Value < amount;
         }
         else
         {
-            value = (bar.Value > amount) ? true : false;
+            value = bar.Value > amount;
         }
 
         return value;

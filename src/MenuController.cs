@@ -47,11 +47,7 @@ public class MenuController : MonoBehaviour {
 	private IEnumerator Start () {
 		GameManager.Instance.controller = this;
 		ScreenButtonState(false);
-		SpriteRoot logoSprite 	= logo;
-		SpriteRoot topSprite	= gameLogoTop;
-		SpriteRoot bottomSprite	= gameLogoBottom;
-		
-		logoSprite.SetColor(alpha);
+		logo.SetColor(alpha);
 		logoText.SetColor(alpha);
 		
 		// Skip path jumps straight to the finished state, then clears the flag so the next fresh
@@ -67,9 +63,9 @@ public class MenuController : MonoBehaviour {
 			// either side of centre.
 			secondaryPanelManager.DismissImmediate();
 
-			topSprite.SetColor(0);
+			gameLogoTop.SetColor(0);
 			gameLogoTop.transform.localPosition = new Vector3(logoTopX, 0f, 0f);
-			bottomSprite.SetColor(0);
+			gameLogoBottom.SetColor(0);
 			gameLogoBottom.transform.localPosition = new Vector3(logoBottomX, 0f, 0f);
 			
 			StartCoroutine(AlphaFade());
@@ -160,11 +156,8 @@ public class MenuController : MonoBehaviour {
 	/// </summary>
 	private void DoGameLogo() {
 		panelManager.BringInImmediate("TitleScreen");
-		SpriteRoot topSprite	= gameLogoTop;
-		SpriteRoot bottomSprite	= gameLogoBottom;
-		
-		topSprite.SetColor(1);
-		bottomSprite.SetColor(1);
+		gameLogoTop.SetColor(1);
+		gameLogoBottom.SetColor(1);
 		logoTopX += Time.smoothDeltaTime * 30;
 		logoBottomX -= Time.smoothDeltaTime * 30;
 		

@@ -210,8 +210,7 @@ public class MenuNavigation : MonoBehaviour
     public void MoveHightlight(Transform highlight, Transform button)
     {
         // Set 0.01 closer on z so the highlight sits just in front of the button.
-        Vector3 h = new Vector3 (button.position.x, button.position.y, button.position.z - 0.01f);
-        highlight.position = h;
+        highlight.position = new Vector3 (button.position.x, button.position.y, button.position.z - 0.01f);
     }
 
     /// <summary>

@@ -159,7 +159,7 @@ public class Teleport : MonoBehaviour
 		}
 		
 		if ( teleportee.transform.localScale.x > origScale.x )
-			teleportee.transform.localScale = new Vector3( origScale.x, origScale.y, origScale.z );
+			teleportee.transform.localScale = origScale;
 		
 		if ( mPC != null )
 			mPC.CanMove = true;
