@@ -10,7 +10,7 @@ public class ControlsBase : MonoBehaviour {
 	/// </summary>
 	private static ControlsBase mBaseInstance = null;
 	
-	private readonly int MAX_PLAYERS = 4;
+	private const int MAX_PLAYERS = 4;
 	private List<PlayerControls> mPlayers = new List<PlayerControls>();
 	
 	private bool bAnyControllerConnected;
@@ -18,7 +18,7 @@ public class ControlsBase : MonoBehaviour {
 	/// Indexed in the order of InputManager.Devices at startup. True means that slot holds a device
 	/// found by Setup.
 	/// </summary>
-	private bool[] bPlayerController = new bool[4];
+	private bool[] bPlayerController = new bool[MAX_PLAYERS];
 	
 	private int mouseClicks;
 	

@@ -140,7 +140,7 @@ public class Teleport : MonoBehaviour
 		
 		// With steps of 0.2 the scale can overshoot past zero, so it is clamped.
 		if ( teleportee.transform.localScale.x < 0 )
-			teleportee.transform.localScale = new Vector3( 0, 0, 0 );
+			teleportee.transform.localScale = Vector3.zero;
         	
 		if ( teleType == TeleportType.Normal )
 			inTeleporter = true;
